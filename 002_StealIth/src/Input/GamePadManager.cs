@@ -276,6 +276,26 @@ namespace StealIth.Input
             return false;
         }
 
+        /// <summary>
+        /// Returns whether that direction of the pad is held this frame.
+        /// </summary>
+        public static bool GetDPad(PlayerIndex playerIndex, GamePadDPads dpad)
+        {
+            switch (dpad)
+            {
+                case GamePadDPads.Down:
+                    return currentStates[(int)playerIndex].DPad.Down == ButtonState.Pressed;
+                case GamePadDPads.Left:
+                    return currentStates[(int)playerIndex].DPad.Left == ButtonState.Pressed;
+                case GamePadDPads.Right:
+                    return currentStates[(int)playerIndex].DPad.Right == ButtonState.Pressed;
+                case GamePadDPads.Up:
+                    return currentStates[(int)playerIndex].DPad.Up == ButtonState.Pressed;
+                default:
+                    return false;
+            }
+        }
+
         #endregion
 
         #region Sticks
@@ -427,5 +447,52 @@ namespace StealIth.Input
 
         #endregion
 
+    }
+
+    /// <summary>
+    /// XNA has a type with the same name in Microsoft.Xna.Framework.Input, so files that import
+    /// both namespaces must write Input.GamePadButtons, as the menu does.
+    /// </summary>
+    public enum GamePadButtons
+    {
+        A,
+        B,
+        Back,
+        BigButton,
+        LeftShoulder,
+        LeftStick,
+        RightShoulder,
+        RightStick,
+        Start,
+        X,
+        Y
+    }
+
+    /// <summary>
+    /// This name also exists in XNA's input namespace, so qualify it where both namespaces are
+    /// imported.
+    /// </summary>
+    public enum GamePadThumbSticks
+    {
+        Left,
+        Right
+    }
+
+    /// <summary>
+    /// This name also exists in XNA's input namespace, so qualify it where both namespaces are
+    /// imported.
+    /// </summary>
+    public enum GamePadTriggers
+    {
+        Left,
+        Right
+    }
+
+    public enum GamePadDPads
+    {
+        Down,
+        Left,
+        Right,
+        Up
     }
 }

@@ -161,4 +161,16 @@ namespace StealIth.Input
             return currentState.ScrollWheelValue - previousState.ScrollWheelValue;
         }
     }
+
+    /// <summary>
+    /// The order here is the project's own and is independent of XNA's button fields.
+    /// </summary>
+    public enum MouseButtons
+    {
+        Left,
+        Middle,
+        Right,
+        Button4,
+        Button5
+    }
 }
