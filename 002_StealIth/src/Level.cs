@@ -11,6 +11,8 @@ using Microsoft.Xna.Framework.Media;
 using GlobalDebug;
 
 using StealIth.Input;
+using GamePadButtons = StealIth.Input.GamePadButtons;
+using GamePadThumbSticks = StealIth.Input.GamePadThumbSticks;
 
 
 namespace StealIth

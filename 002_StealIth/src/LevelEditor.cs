@@ -4,12 +4,13 @@ using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
 using StealIth.Interface.Effects;
 using StealIth.Input;
+using GamePadButtons = StealIth.Input.GamePadButtons;
+using GamePadTriggers = StealIth.Input.GamePadTriggers;
 using StealIth.Interface;
 using LevelDataChunk;
 using System.IO;
@@ -577,7 +578,7 @@ namespace StealIth
             LevelsTransform.M41 = level.position.X;
             LevelsTransform.M42 = level.position.Y;
 
-            spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Deferred, SaveStateMode.None, LevelsTransform);
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend, null, null, null, null, LevelsTransform);
             level.draw(spriteBatch, Layer.BackTile);
             level.draw(spriteBatch, Layer.InteractiveTile);
             level.draw(spriteBatch, Layer.ForeTile);
@@ -613,7 +614,7 @@ namespace StealIth
             LevelsTransform.M41 = level.position.X;
             LevelsTransform.M42 = level.position.Y;
 
-            spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Deferred, SaveStateMode.None, LevelsTransform);
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend, null, null, null, null, LevelsTransform);
 
             spriteBatch.Draw(Main.GlobCon.fade, safeArea, new Color(0,0,0,192));
             Rectangle rec = new Rectangle(((int)(cursor.X - level.position.X) / 50) * 50,
@@ -652,7 +653,7 @@ namespace StealIth
             LevelsTransform.M41 = level.position.X;
             LevelsTransform.M42 = level.position.Y;
 
-            spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Deferred, SaveStateMode.None, LevelsTransform);
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend, null, null, null, null, LevelsTransform);
 
             spriteBatch.Draw(Main.GlobCon.fade, safeArea, new Color(0, 0, 0, 192));
             Rectangle rec = new Rectangle(((int)(cursor.X - level.position.X) / 50) * 50,

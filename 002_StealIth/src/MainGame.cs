@@ -145,7 +145,7 @@ namespace StealIth
 
                 // Backdrop is drawn in screen space. Background, bobs and foreground share the
                 // camera matrix in this order, so the bobs appear between the two layers.
-                spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Deferred, SaveStateMode.None, ViewMatrix);
+                spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend, null, null, null, null, ViewMatrix);
                 level.draw(spriteBatch, Layer.Background);
 
                 foreach (bobject2d b in bobList)

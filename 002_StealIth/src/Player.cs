@@ -367,7 +367,7 @@ namespace StealIth
                     }
                     if (GamePadManager.IsButtonReleased(PlayerIndex.One, Input.GamePadButtons.RightStick))
                     {
-                        Program.game.graphics.GraphicsDevice.Clear(Microsoft.Xna.Framework.Graphics.Color.CornflowerBlue);
+                        Program.game.graphics.GraphicsDevice.Clear(Color.CornflowerBlue);
                     }
                 }
                 // Visibility is measured at the position from before base.Update moves the player

@@ -8,6 +8,7 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Content;
 
 using StealIth.Input;
+using GamePadButtons = StealIth.Input.GamePadButtons;
 using StealIth.Main;
 
 

@@ -4,6 +4,7 @@ using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using StealIth.Input;
+using GamePadButtons = StealIth.Input.GamePadButtons;
 using StealIth.Main;
 namespace StealIth
 {

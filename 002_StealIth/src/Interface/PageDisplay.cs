@@ -6,6 +6,8 @@ using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using StealIth.Input;
+using GamePadButtons = StealIth.Input.GamePadButtons;
+using GamePadThumbSticks = StealIth.Input.GamePadThumbSticks;
 using StealIth.Main;
 namespace StealIth.Interface
 {
