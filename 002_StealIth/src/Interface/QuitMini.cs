@@ -53,9 +53,8 @@ namespace StealIth.Interface
             base.Draw();
 
             spriteBatch.Begin();
-            // The division is done in integers before the float conversion, so any image narrower
-            // than the safe area gives 0.
-            float imageResize = QuitMessage.Width / safeArea.Width;
+            // Scale that stretches the image to the safe area's width.
+            float imageResize = (float)safeArea.Width / QuitMessage.Width;
 
             // Stretched to the full safe-area width and centred vertically by its scaled height.
             Rectangle box = new Rectangle(0, (int)(safeArea.Height - QuitMessage.Height * imageResize) / 2, safeArea.Width, (int)(QuitMessage.Height * imageResize));
