@@ -35,5 +35,23 @@ namespace StealIth
             base.Update(time);
         }
 
+        /// <summary>
+        /// True when target is on looker's floor (the same tile row) and on the side it faces.
+        /// </summary>
+        public bool CouldSee(bobject2d looker, bobject2d target)
+        {
+            if ((int)(looker.origin.Y / 90) != (int)(target.origin.Y / 90)) return false;
+            if (looker.flips == SpriteEffects.FlipHorizontally) return target.origin.X <= looker.origin.X;
+            return target.origin.X >= looker.origin.X;
+        }
+
+        /// <summary>
+        /// True when looker could see target and target is lit above this guard's observation level.
+        /// </summary>
+        public bool CanSee(bobject2d looker, bobject2d target)
+        {
+            return CouldSee(looker, target) && ((Player)target).visibility > observationLevel;
+        }
+
     }
 }
