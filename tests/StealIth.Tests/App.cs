@@ -1,0 +1,96 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using Microsoft.Xna.Framework.Input;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace StealIth.Tests
+{
+    /// <summary>
+    /// One MainApp for the whole run, made as Program.Main makes it and stepped a frame at a time
+    /// on a thread of its own, which owns its GL context. Keys go into MonoGame's keyboard list,
+    /// where its SDL platform puts a key that goes down.
+    /// </summary>
+    static class App
+    {
+        static readonly BlockingCollection<Action> work = new BlockingCollection<Action>();
+        static readonly List<Keys> keys;
+
+        static App()
+        {
+            // The thread is handed the queue, since it may not read this class's fields before
+            // this constructor ends.
+            BlockingCollection<Action> queue = work;
+            new Thread(() => { foreach (Action action in queue.GetConsumingEnumerable()) action(); }) { IsBackground = true }.Start();
+            Do(() => { Program.app = new MainApp(); Program.app.RunOneFrame(); });
+            keys = (List<Keys>)typeof(Keyboard).GetField("_keys", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+        }
+
+        public static void Do(Action action)
+        {
+            Exception error = null;
+            using (ManualResetEventSlim done = new ManualResetEventSlim())
+            {
+                work.Add(() => { try { action(); } catch (Exception e) { error = e; } done.Set(); });
+                done.Wait();
+            }
+            if (error != null) throw new AggregateException(error);
+        }
+
+        public static T Get<T>(Func<T> read)
+        {
+            T value = default;
+            Do(() => value = read());
+            return value;
+        }
+
+        /// <summary>
+        /// Back to the title menu alone, with no key down, as after a start.
+        /// </summary>
+        public static Menu Restart()
+        {
+            Do(() =>
+            {
+                keys.Clear();
+                Program.app.games.Clear();
+                Program.game = null;
+                Menu menu = new Menu(Program.app, Program.app.Content, Program.graphics, Program.spriteBatch);
+                menu.Initialize();
+                Program.app.games.Add(menu);
+            });
+            Frames(2);
+            return (Menu)Top;
+        }
+
+        public static StealIthGame Top => Get(() => Program.app.games.Last());
+
+        public static void Frames(int count) => Do(() => { for (int i = 0; i < count; i++) Program.app.RunOneFrame(); });
+
+        public static void Seconds(float seconds) => Frames((int)(seconds * 60));
+
+        public static void Hold(Keys key, int frames)
+        {
+            Do(() => keys.Add(key));
+            Frames(frames);
+            Do(() => keys.Remove(key));
+            Frames(2);
+        }
+
+        public static void Press(Keys key) => Hold(key, 2);
+
+        public static T Field<T>(object owner, string name)
+        {
+            for (Type type = owner.GetType(); type != null; type = type.BaseType)
+            {
+                FieldInfo field = type.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
+                if (field != null) return (T)field.GetValue(owner);
+            }
+            throw new MissingFieldException(name);
+        }
+    }
+}
