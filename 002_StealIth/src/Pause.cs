@@ -95,6 +95,7 @@ namespace StealIth
 
             spriteBatch.DrawString(regularFont, heading2, pos2, colour);
             spriteBatch.DrawString(regularFont, heading3, pos3, colour);
+            spriteBatch.DrawString(regularFont, heading4, pos4, colour);
 
             // The offset traces a circle of radius 2 pixels over gameTime, so the half-transparent
             // copy drawn below moves around the solid text.
