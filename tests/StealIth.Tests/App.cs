@@ -69,26 +69,46 @@ namespace StealIth.Tests
 
         public static StealIthGame Top => Get(() => Program.app.games.Last());
 
-        public static void Frames(int count) => Do(() => { for (int i = 0; i < count; i++) Program.app.RunOneFrame(); });
+        /// <summary>
+        /// Each frame is one update of a sixtieth of a second: the time the test itself took is
+        /// not made up with extra updates.
+        /// </summary>
+        public static void Frames(int count) => Do(() =>
+        {
+            for (int i = 0; i < count; i++)
+            {
+                SetField(Program.app, "_accumulatedElapsedTime", TimeSpan.Zero);
+                SetField(Program.app, "_previousTicks", Field<System.Diagnostics.Stopwatch>(Program.app, "_gameTimer").Elapsed.Ticks);
+                Program.app.RunOneFrame();
+            }
+        });
 
         public static void Seconds(float seconds) => Frames((int)(seconds * 60));
 
+        public static void KeyDown(Keys key) => Do(() => keys.Add(key));
+
+        public static void KeyUp(Keys key) => Do(() => keys.Remove(key));
+
         public static void Hold(Keys key, int frames)
         {
-            Do(() => keys.Add(key));
+            KeyDown(key);
             Frames(frames);
-            Do(() => keys.Remove(key));
+            KeyUp(key);
             Frames(2);
         }
 
         public static void Press(Keys key) => Hold(key, 2);
 
-        public static T Field<T>(object owner, string name)
+        public static T Field<T>(object owner, string name) => (T)FindField(owner, name).GetValue(owner);
+
+        public static void SetField(object owner, string name, object value) => FindField(owner, name).SetValue(owner, value);
+
+        static FieldInfo FindField(object owner, string name)
         {
             for (Type type = owner.GetType(); type != null; type = type.BaseType)
             {
                 FieldInfo field = type.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
-                if (field != null) return (T)field.GetValue(owner);
+                if (field != null) return field;
             }
             throw new MissingFieldException(name);
         }

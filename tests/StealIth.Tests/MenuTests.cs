@@ -57,9 +57,8 @@ namespace StealIth.Tests
             Assert.IsType<QuitMini>(App.Top);
             App.Press(Keys.Y);
             object platform = App.Field<object>(Program.app, "Platform");
-            FieldInfo exiting = platform.GetType().GetField("_isExiting", BindingFlags.NonPublic | BindingFlags.Instance);
-            Assert.True((int)exiting.GetValue(platform) > 0);
-            exiting.SetValue(platform, 0);
+            Assert.True(App.Field<int>(platform, "_isExiting") > 0);
+            App.SetField(platform, "_isExiting", 0);
         }
     }
 }
