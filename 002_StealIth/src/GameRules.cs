@@ -58,9 +58,9 @@ namespace StealIth
             if (special) return;
             if (!won)
             {
-                // A guard raises the alarm, which sends every guard after the player.
-                bobject2d guard = Program.game.bobList.Find(b => b is Enemy);
-                if (alarmed && guard != null) guard.frame.gotoFrame(guard, FrameList.GetFrame(FrameList.BasicGuard_RaiseAlarm));
+                // Every guard is alarmed as AI_alarm does it: surprised at once, then the chase.
+                foreach (bobject2d other in Program.game.bobList)
+                    if (alarmed && other is Enemy) other.frame.gotoFrame(other, FrameList.GetFrame(FrameList.BasicGuard_Supprise));
                 return;
             }
             if (changePic == picStyle.addpic) tileTarget.actPic++;
