@@ -572,8 +572,8 @@ namespace StealIth
                         else if (AI.step.action == StepAction.waitRandom)
                         {
                             gotoFrame(AI, frm = FrameList.GetFrame(FrameList.BasicGuard_Wait));
-                            // set new frame
-                            AI.frame = (Frame)AI.frame.MemberwiseClone();
+                            // set new frame; frm is the clone too, so the final assignment keeps it
+                            frm = AI.frame = (Frame)AI.frame.MemberwiseClone();
                             Random RandomNumber = new Random();
                             // Waits a random time from 2 up to 7 seconds.
                             AI.frame.duration = (float)RandomNumber.NextDouble() * 5 + 2.0f;
