@@ -31,6 +31,8 @@ namespace StealIth
 
         public override void Update(float time)
         {
+            // Only the walk and chase frames move the guard; it stands for the rest.
+            if (frame.action != FrameAction.AI_walk && frame.action != FrameAction.AI_chase) velocity.X = 0;
             //Must always call base.update
             base.Update(time);
         }
