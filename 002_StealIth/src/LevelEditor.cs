@@ -120,8 +120,9 @@ namespace StealIth
             }
 
             // Runs after the grid may have been rebuilt, so the selection never points at a tile
-            // from a discarded array; it needs width and height of at least 1.
-            if (next == LevelEditingMode.EditTiles)
+            // from a discarded array; it needs width and height of at least 1. Every mode but
+            // basic info draws the tile view, which reads the selection.
+            if (next != LevelEditingMode.EditBasicInfo)
             {
                 SelectedTileTile = level.tiles[0][0];
             }
@@ -290,9 +291,8 @@ namespace StealIth
                     short val = short.Parse(temp);
                     if (layer == Layer.BackTile) SelectedTileTile.backPic = val;
                     if (layer == Layer.InteractiveTile) SelectedTileTile.actPic = val;
-                    // This tests Layer.Foreground, while the B cycle only ever reaches
-                    // Layer.ForeTile.
-                    if (layer == Layer.Foreground) SelectedTileTile.forePic = val;
+                    // The B cycle's third layer is Layer.ForeTile.
+                    if (layer == Layer.ForeTile) SelectedTileTile.forePic = val;
                 }
                 if (GamePadManager.IsDPadPressed(PlayerIndex.One, GamePadDPads.Down))
                 {
@@ -471,7 +471,7 @@ namespace StealIth
                 // FileMode.Create overwrites any existing file one folder above the working
                 // directory. The writer is not closed if an exception is thrown before Close
                 // below.
-                BinaryWriter bw = new BinaryWriter(File.Open("..\\Level2.lev", FileMode.Create));
+                BinaryWriter bw = new BinaryWriter(File.Open(System.IO.Path.Combine("..", "Level2.lev"), FileMode.Create));
                 // The save is a fixed sequence: header int, marker, four strings, marker, paths,
                 // marker, object definitions, marker, size, tile rows, then loot, switches and
                 // description. Any reader of this file depends on this exact order and on every
