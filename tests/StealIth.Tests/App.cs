@@ -28,6 +28,8 @@ namespace StealIth.Tests
             BlockingCollection<Action> queue = work;
             new Thread(() => { foreach (Action action in queue.GetConsumingEnumerable()) action(); }) { IsBackground = true }.Start();
             Do(() => { Program.app = new MainApp(); Program.app.RunOneFrame(); });
+            // The gamepad stand-in, plugged in as its startup hook plugs it into the game.
+            VirtualPad.Attach();
             keys = (List<Keys>)typeof(Keyboard).GetField("_keys", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
         }
 
@@ -57,6 +59,8 @@ namespace StealIth.Tests
             Do(() =>
             {
                 keys.Clear();
+                // A test that failed while drawing leaves the batch open.
+                try { Program.spriteBatch.End(); } catch (InvalidOperationException) { }
                 Program.app.games.Clear();
                 Program.game = null;
                 Menu menu = new Menu(Program.app, Program.app.Content, Program.graphics, Program.spriteBatch);
@@ -77,6 +81,9 @@ namespace StealIth.Tests
         {
             for (int i = 0; i < count; i++)
             {
+                // SDL's events first, as the game's run loop takes them: the pad's among them.
+                object platform = Field<object>(Program.app, "Platform");
+                platform.GetType().GetMethod("SdlRunLoop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(platform, null);
                 SetField(Program.app, "_accumulatedElapsedTime", TimeSpan.Zero);
                 SetField(Program.app, "_previousTicks", Field<System.Diagnostics.Stopwatch>(Program.app, "_gameTimer").Elapsed.Ticks);
                 Program.app.RunOneFrame();
@@ -98,6 +105,30 @@ namespace StealIth.Tests
         }
 
         public static void Press(Keys key) => Hold(key, 2);
+
+        /// <summary>
+        /// A line for the gamepad stand-in, such as "press a" or "stick left 0 1".
+        /// </summary>
+        public static void Pad(string line) => VirtualPad.Apply(line);
+
+        public static void PadPress(string button)
+        {
+            Pad("press " + button);
+            Frames(2);
+            Pad("release " + button);
+            Frames(2);
+        }
+
+        /// <summary>
+        /// The left stick pushed fully one way for the given frames, then let go.
+        /// </summary>
+        public static void Stick(int x, int y, int frames)
+        {
+            Pad("stick left " + x + " " + y);
+            Frames(frames);
+            Pad("stick left 0 0");
+            Frames(1);
+        }
 
         public static T Field<T>(object owner, string name) => (T)FindField(owner, name).GetValue(owner);
 

@@ -139,6 +139,19 @@ namespace StealIth.Tests
             Assert.Equal(0, game.player.loot);
         }
 
+        [Fact]
+        public void TheGamepadsYWinsTheComputersTestGame()
+        {
+            StartLevel1();
+            Tile computer = Use(15, 2);
+            Assert.IsType<TestGame>(App.Top);
+            App.PadPress("y");
+            App.Seconds(0.6f);
+            Assert.Same(game, App.Top);
+            Assert.Equal(100, game.player.loot);
+            Assert.Equal((TileFlag)0, computer.flags & (TileFlag.LockLevel3 | TileFlag.Op7));
+        }
+
         [Theory]
         [InlineData(TileFlag.Item | TileFlag.LockLevel2, typeof(Unlock), 7)]
         [InlineData(TileFlag.Item | TileFlag.LockLevel3, typeof(Unlock), 9)]
