@@ -59,8 +59,9 @@ namespace StealIth
             if (!won)
             {
                 // Every guard is alarmed as AI_alarm does it: surprised at once, then the chase.
-                foreach (bobject2d other in Program.game.bobList)
-                    if (alarmed && other is Enemy) other.frame.gotoFrame(other, FrameList.GetFrame(FrameList.BasicGuard_Supprise));
+                if (alarmed)
+                    foreach (bobject2d other in Program.game.bobList)
+                        if (other is Enemy) other.frame.gotoFrame(other, FrameList.GetFrame(FrameList.BasicGuard_Supprise));
                 return;
             }
             if (changePic == picStyle.addpic) tileTarget.actPic++;

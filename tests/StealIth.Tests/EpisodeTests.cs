@@ -36,28 +36,26 @@ namespace StealIth.Tests
             });
         }
 
+        static void FinishThenReadTheNextPage(MainGame level)
+        {
+            StandOnExitWithLootAndSwitches(level);
+            App.Seconds(1.8f);
+            App.Press(Keys.Space);
+            App.Seconds(0.6f);
+            Assert.IsType<PageDisplay>(App.Top);
+            App.Press(Keys.Enter);
+            App.Seconds(0.6f);
+        }
+
         [Fact]
         public void NewGamePlaysStoryPagesAndLevelsBackToTheMenu()
         {
             MainGame level1 = StartLevel1();
             Assert.StartsWith("Level 1", level1.level.name);
-            StandOnExitWithLootAndSwitches(level1);
-            App.Seconds(1.8f);
-            App.Press(Keys.Space);
-            App.Seconds(0.6f);
-            Assert.IsType<PageDisplay>(App.Top);
-            App.Press(Keys.Enter);
-            App.Seconds(0.6f);
+            FinishThenReadTheNextPage(level1);
             MainGame level2 = Assert.IsType<MainGame>(App.Top);
             Assert.StartsWith("Level 2", level2.level.name);
-
-            StandOnExitWithLootAndSwitches(level2);
-            App.Seconds(1.8f);
-            App.Press(Keys.Space);
-            App.Seconds(0.6f);
-            Assert.IsType<PageDisplay>(App.Top);
-            App.Press(Keys.Enter);
-            App.Seconds(0.6f);
+            FinishThenReadTheNextPage(level2);
             Assert.IsType<Menu>(App.Top);
             Assert.Single(App.Get(() => Program.app.games));
         }
