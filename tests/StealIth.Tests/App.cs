@@ -20,6 +20,11 @@ namespace StealIth.Tests
     {
         static readonly BlockingCollection<Action> work = new BlockingCollection<Action>();
         static readonly List<Keys> keys;
+        /// <summary>
+        /// MonoGame's SDL platform and its event loop, which the frames call.
+        /// </summary>
+        public static readonly object Platform;
+        static readonly MethodInfo takeEvents;
 
         static App()
         {
@@ -31,6 +36,8 @@ namespace StealIth.Tests
             // The gamepad stand-in, plugged in as its startup hook plugs it into the game.
             VirtualPad.Attach();
             keys = (List<Keys>)typeof(Keyboard).GetField("_keys", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            Platform = Field<object>(Program.app, "Platform");
+            takeEvents = Platform.GetType().GetMethod("SdlRunLoop", BindingFlags.NonPublic | BindingFlags.Instance);
         }
 
         public static void Do(Action action)
@@ -82,8 +89,7 @@ namespace StealIth.Tests
             for (int i = 0; i < count; i++)
             {
                 // SDL's events first, as the game's run loop takes them: the pad's among them.
-                object platform = Field<object>(Program.app, "Platform");
-                platform.GetType().GetMethod("SdlRunLoop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(platform, null);
+                takeEvents.Invoke(Platform, null);
                 SetField(Program.app, "_accumulatedElapsedTime", TimeSpan.Zero);
                 SetField(Program.app, "_previousTicks", Field<System.Diagnostics.Stopwatch>(Program.app, "_gameTimer").Elapsed.Ticks);
                 Program.app.RunOneFrame();

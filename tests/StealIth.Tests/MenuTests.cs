@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using Microsoft.Xna.Framework.Input;
 using StealIth.Interface;
 using Xunit;
@@ -56,9 +55,8 @@ namespace StealIth.Tests
             App.Press(Keys.Enter);
             Assert.IsType<QuitMini>(App.Top);
             App.Press(Keys.Y);
-            object platform = App.Field<object>(Program.app, "Platform");
-            Assert.True(App.Field<int>(platform, "_isExiting") > 0);
-            App.SetField(platform, "_isExiting", 0);
+            Assert.True(App.Field<int>(App.Platform, "_isExiting") > 0);
+            App.SetField(App.Platform, "_isExiting", 0);
         }
     }
 }
