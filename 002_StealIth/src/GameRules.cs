@@ -58,7 +58,8 @@ namespace StealIth
             if (special) return;
             if (!won)
             {
-                // Every guard is alarmed as AI_alarm does it: surprised at once, then the chase.
+                // Every guard is alarmed as AI_alarm does it: surprised at once; the chase follows only
+                // if it then sees the player (AI_checkChase).
                 if (alarmed)
                     foreach (bobject2d other in Program.game.bobList)
                         if (other is Enemy) other.frame.gotoFrame(other, FrameList.GetFrame(FrameList.BasicGuard_Supprise));
