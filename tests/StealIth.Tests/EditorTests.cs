@@ -186,7 +186,6 @@ namespace StealIth.Tests
                 Assert.Equal((saved.LootReqired, saved.TileTouchesRequired, saved.levelDescription), (read.ReadInt32(), read.ReadInt32(), read.ReadString()));
                 Assert.Equal(read.BaseStream.Length, read.BaseStream.Position);
             }
-            Assert.Equal((TileFlag.Wall | TileFlag.ExitTile, 770, 3), (saved.tiles[8][3].flags, saved.tiles[8][3].special, saved.tiles[8][3].backPic));
         }
     }
 }

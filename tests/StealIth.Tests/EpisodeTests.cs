@@ -1,4 +1,3 @@
-using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
@@ -141,20 +140,19 @@ namespace StealIth.Tests
         }
 
         [Fact]
-        public void GameOverAtNoHpStepsTheEpisodeBackToTheStoryBeforeTheLevel()
+        public void TheExitFinishesTheLevelOnlyWithTheLootAndTheSwitchesItAsks()
         {
             MainGame game = StartLevel1();
-            EpisodeManager episode = App.Get(() => Program.app.games.OfType<EpisodeManager>().Single());
-            App.Do(() => game.player.hp = 0);
-            App.Frames(2);
-            Assert.IsType<GameOver>(App.Top);
-            App.Press(Keys.Enter);
-            App.Seconds(0.6f);
-            Assert.IsType<PageDisplay>(App.Top);
-            Assert.Equal(1, episode.Epp.progress);
-            App.Press(Keys.Enter);
-            App.Seconds(0.6f);
-            Assert.StartsWith("Level 1", Assert.IsType<MainGame>(App.Top).level.name);
+            StandOnExitWithLootAndSwitches(game);
+            App.Do(() => game.player.loot = game.level.LootReqired - 1);
+            App.Seconds(1.2f);
+            Assert.Same(game, App.Top);
+            App.Do(() => { game.player.loot = game.level.LootReqired; game.player.activations = game.level.TileTouchesRequired - 1; });
+            App.Seconds(1.2f);
+            Assert.Same(game, App.Top);
+            App.Do(() => game.player.activations = game.level.TileTouchesRequired);
+            App.Seconds(1.2f);
+            Assert.IsType<LevelOver>(App.Top);
         }
     }
 }

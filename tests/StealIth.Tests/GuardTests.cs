@@ -112,13 +112,21 @@ namespace StealIth.Tests
         }
 
         [Fact]
-        public void EnoughHitsEndInGameOver()
+        public void TheGuardsHitsEndInGameOverAndTheEpisodeStepsBackToTheStoryBeforeTheLevel()
         {
             game = EpisodeTests.StartLevel1();
+            EpisodeManager episode = App.Get(() => Program.app.games.OfType<EpisodeManager>().Single());
             Place(player, 6, 5);
             App.Hold(Keys.Right, 2);
             Assert.True(Within(8, () => Program.app.games.Last() is GameOver));
             Assert.Equal(0, player.hp);
+            App.Press(Keys.Enter);
+            App.Seconds(0.6f);
+            Assert.IsType<Interface.PageDisplay>(App.Top);
+            Assert.Equal(1, episode.Epp.progress);
+            App.Press(Keys.Enter);
+            App.Seconds(0.6f);
+            Assert.StartsWith("Level 1", Assert.IsType<MainGame>(App.Top).level.name);
         }
 
         [Fact]

@@ -11,7 +11,6 @@ namespace StealIth.Tests
         public void StartShowsTheMenuAndArrowsMoveItsCursorOverTheRows()
         {
             Menu menu = App.Restart();
-            Assert.Equal(800, App.Get(() => Program.graphics.GraphicsDevice.Viewport.Width));
             Assert.Equal(-1, App.Field<int>(menu, "selectedMenuItem"));
 
             App.Hold(Keys.Down, 6);

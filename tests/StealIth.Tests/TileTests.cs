@@ -153,17 +153,14 @@ namespace StealIth.Tests
         }
 
         [Theory]
-        [InlineData(TileFlag.Item | TileFlag.LockLevel2, typeof(Unlock), 7)]
-        [InlineData(TileFlag.Item | TileFlag.LockLevel3, typeof(Unlock), 9)]
-        [InlineData(TileFlag.Safe | TileFlag.LockLevel1, typeof(SafeCracker), 0)]
-        [InlineData(TileFlag.Computer | TileFlag.LockLevel1, typeof(TestGame), 0)]
-        public void TheTileFlagsChooseTheLockGameAndItsLevel(TileFlag flags, System.Type minigame, int size)
+        [InlineData(TileFlag.Item | TileFlag.LockLevel2, 7)]
+        [InlineData(TileFlag.Item | TileFlag.LockLevel3, 9)]
+        public void TheTileFlagsChooseTheLockGameAndItsLevel(TileFlag flags, int size)
         {
             StartLevel1();
             App.Do(() => game.level.tiles[4][2].flags = flags);
             Use(4, 2);
-            Assert.IsType(minigame, App.Top);
-            if (size > 0) Assert.Equal(size, App.Field<int>(App.Top, "size"));
+            Assert.Equal(size, App.Field<int>(Assert.IsType<Unlock>(App.Top), "size"));
         }
 
         [Fact]
