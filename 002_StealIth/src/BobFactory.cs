@@ -35,8 +35,8 @@ namespace StealIth
                         return player;
                     case "guard":
                         Enemy enemy = new Enemy();
-                        //if a path is specified
-                        if (bd.pathNumber != 0)
+                        //if a path is specified; 0 and the data's -1 both mean no path
+                        if (bd.pathNumber > 0)
                         {
                             enemy.path = paths[bd.pathNumber - 1]; //pathnumber -1 as 0 representd 'nopath', wich is why [0] is empty in the array
                             // Passing null makes the guard start at the path's first step.

@@ -551,7 +551,9 @@ namespace StealIth
                 Enemy AI = (Enemy)bob;
                 if (frm.action == FrameAction.AI_walk)
                 {
-                    if (AI.step.X * 50 + 25 > AI.origin.X)
+                    // A guard with no path has no step, so it stands and watches.
+                    if (AI.step == null) AI.velocity.X = 0;
+                    else if (AI.step.X * 50 + 25 > AI.origin.X)
                     {
                         AI.velocity.X = 60;
                         AI.flips = SpriteEffects.None;
@@ -563,7 +565,7 @@ namespace StealIth
                     }
                     // Within 10 pixels of the step tile's center, the guard moves on to the next
                     // path step.
-                    if (Math.Abs(AI.step.X * 50 + 25 - AI.origin.X) < 10)
+                    if (AI.step != null && Math.Abs(AI.step.X * 50 + 25 - AI.origin.X) < 10)
                     {
                         AI.step = AI.path.nextSetp(AI.step);
                         if (AI.step.action == StepAction.activate)

@@ -3,6 +3,7 @@ using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
+using LevelDataChunk;
 using Xunit;
 
 namespace StealIth.Tests
@@ -28,13 +29,13 @@ namespace StealIth.Tests
             return false;
         }
 
-        static void Level2()
+        static void Start(string levelFileName)
         {
             App.Restart();
             App.Do(() =>
             {
                 MainGame level = new MainGame(Program.app, Program.app.Content, Program.graphics, Program.spriteBatch);
-                level.levelFileName = "Level2";
+                level.levelFileName = levelFileName;
                 level.Initialize();
                 Program.app.games.Add(level);
             });
@@ -42,7 +43,7 @@ namespace StealIth.Tests
         }
 
         [Fact]
-        public void AGuardPatrolsItsPathAndStandsLookingBeforeItsWaitStep()
+        public void AGuardPatrolsItsPathAndStandsLookingBeforeItsWaitStepAndOneWithNoPathStands()
         {
             game = EpisodeTests.StartLevel1();
             Enemy guard = Guard();
@@ -53,6 +54,15 @@ namespace StealIth.Tests
             App.Seconds(Math.Min(wait, 2) - 0.2f);
             Assert.Equal(standing, guard.origin.X);
             Assert.True(Within(wait + 1, () => guard.origin.X > standing + 20));
+
+            // -1, the level data's value for no path, as Level1's guard entry.
+            BobDef entry = App.Get(() => Program.app.Content.Load<LevelDataDef>("Level1")).BobDefs.Single(b => b.type == "guard");
+            entry.pathNumber = -1;
+            try { Start("Level1"); } finally { entry.pathNumber = 1; }
+            guard = Guard();
+            standing = guard.origin.X;
+            App.Seconds(1);
+            Assert.Equal(standing, guard.origin.X);
         }
 
         [Fact]
@@ -101,7 +111,7 @@ namespace StealIth.Tests
         [Fact]
         public void AGuardThatLosesSightSearchesAndAlarmsEveryGuard()
         {
-            Level2();
+            Start("Level2");
             Place(player, 10, 5);
             App.Hold(Keys.Right, 2);
             Assert.True(Within(3, () => Guard(0).frame._FrameNo == FrameList.BasicGuard_Chase));
