@@ -150,6 +150,7 @@ namespace StealIth
             Rectangle Intersection = new Rectangle(left, top, width, height);
             Vector2 spotA = new Vector2(Intersection.Left - RectA.Left, Intersection.Top - RectA.Top);
             Vector2 spotB = new Vector2(Intersection.Left - RectB.Left, Intersection.Top - RectB.Top);
+            int lit = 0;
 
             // Pixel offset of the current cell in the sheet. With sheetWidth 4 and image 6 the
             // cell is column 2, row 1, so with imageWidth 50 cutA is 100.
@@ -159,17 +160,17 @@ namespace StealIth
             {
                 for (int mm = 0; mm < Intersection.Right - Intersection.Left; mm++)
                 {
+                    // The column inside the cell, mirrored when the sprite is flipped.
                     int tellMe;
-                    if (flips == SpriteEffects.FlipHorizontally) tellMe = bobA.frame.sheet.imageWidth - mm;
-                    else tellMe = mm;
-                    Color colorA = bobA.frame.sheet.CollisionImage[(int)spotA.X + tellMe + cutA + (((int)spotA.Y + nn + celA) * bobA.frame.sheet.sheet.Width)];
+                    if (flips == SpriteEffects.FlipHorizontally) tellMe = bobA.frame.sheet.imageWidth - 1 - ((int)spotA.X + mm);
+                    else tellMe = (int)spotA.X + mm;
+                    Color colorA = bobA.frame.sheet.CollisionImage[tellMe + cutA + (((int)spotA.Y + nn + celA) * bobA.frame.sheet.sheet.Width)];
                     Color colorB = ((Light)bobB).LightColor[(int)spotB.X + mm + (((int)spotB.Y + nn) * RectB.Width)];
-                    visibility += 255 - colorB.A;
+                    lit += 255 - colorB.A;
                 }
             }
-            // This runs once per overlapping light on the running total, so in wall states the sum
-            // from earlier lights is divided by 3 again for each later light.
-            visibility = ProcessVisibilityByState(state, visibility);
+            // Each light's own sum is scaled by the state before it is added to the total.
+            visibility += ProcessVisibilityByState(state, lit);
         }
 
         /// <summary>
@@ -537,8 +538,8 @@ namespace StealIth
             {
                 // Frames from FrameList are shared, so they are cloned before their action, next
                 // or duration is changed. Otherwise every object using that frame would be
-                // affected.
-                bob.frame = (Frame)bob.frame.MemberwiseClone();
+                // affected. frm is the clone too, so the final assignment keeps it.
+                frm = bob.frame = (Frame)frm.MemberwiseClone();
                 bob.frame.action = FrameAction.playerControl_Wall;
                 // Reassigning frm keeps the final assignment below from putting back the frame
                 // that the nested call just replaced. The same pattern applies to the later nested

@@ -77,13 +77,16 @@ namespace StealIth.Tests
             App.KeyUp(Keys.LeftShift);
             Assert.True(player.origin.X - x > 2 * walked);
 
-            // Off a wall the hide plays back out; on the wall (4,5) it holds until pressed again.
+            // Off a wall the hide plays back out; on the wall (4,5) its check frame hands the
+            // control over at once, and it holds until pressed again.
             App.Do(() => player.origin = new Vector2(25, 50 + 5 * 90));
             App.Press(Keys.LeftControl);
             App.Seconds(1);
             Assert.Equal(Player.playerState.idle, player.state);
             App.Do(() => player.origin = new Vector2(4 * 50 + 25, 50 + 5 * 90));
             App.Press(Keys.LeftControl);
+            App.Seconds(0.15f);
+            Assert.Equal(Player.playerState.wallIdle, player.state);
             App.Seconds(1);
             Assert.Equal(Player.playerState.wallIdle, player.state);
             App.Press(Keys.LeftControl);
