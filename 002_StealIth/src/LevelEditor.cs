@@ -238,10 +238,9 @@ namespace StealIth
             // CopyTile holds a reference to the same Tile, not a copy, so later edits to that tile
             // also change what Y pastes.
             if (GamePadManager.IsButtonPressed(PlayerIndex.One, GamePadButtons.X)) CopyTile = SelectedTileTile;
-            if (GamePadManager.IsButtonDown(PlayerIndex.One, GamePadButtons.Y))
+            // Y pastes only once X has copied a tile in this session.
+            if (CopyTile != null && GamePadManager.IsButtonDown(PlayerIndex.One, GamePadButtons.Y))
             {
-                // Pasting while CopyTile is still null throws, since X has not been pressed yet in
-                // this session.
                 SelectedTileTile.flags = CopyTile.flags;
                 SelectedTileTile.backPic = CopyTile.backPic;
                 SelectedTileTile.actPic = CopyTile.actPic;
@@ -352,9 +351,9 @@ namespace StealIth
             if (level.paths == null) level.paths = new List<Path>();
             if (GamePadManager.IsButtonPressed(PlayerIndex.One, GamePadButtons.LeftShoulder))
             {
-                // Removing the last path makes Last() throw on the empty list.
+                // With no path left there is no current path.
                 level.paths.Remove(CurrentPath);
-                CurrentPath = level.paths.Last();
+                CurrentPath = level.paths.LastOrDefault();
             }
             if (GamePadManager.IsButtonPressed(PlayerIndex.One, GamePadButtons.RightShoulder))
             {
@@ -631,8 +630,8 @@ namespace StealIth
                     else c = Color.Black;
                     if (CurrentPath == p) c.A = 255;
                     else c.A = 128;
-                    if (ps.action == StepAction.none) spriteBatch.Draw(PathNode, new Vector2(((ps.X * 50) + 25), ((ps.Y * 90) + 45)), Color.White);
-                    else spriteBatch.Draw(PathNode, new Vector2((ps.X * 50 + 25), (ps.Y * 90 + 45)), Color.Black);
+                    if (ps.action == StepAction.none) spriteBatch.Draw(PathNode, new Vector2(((ps.X * 50) + 25), ((ps.Y * 90) + 45)), c);
+                    else spriteBatch.Draw(PathNode, new Vector2((ps.X * 50 + 25), (ps.Y * 90 + 45)), c);
                 }
             }
 

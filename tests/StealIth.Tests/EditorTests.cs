@@ -61,6 +61,10 @@ namespace StealIth.Tests
             App.PadPress("a");
             Tile tile = selected;
             Assert.Same(level.tiles[8][3], tile);
+            // Y before any X has nothing to paste.
+            TileFlag flags = tile.flags;
+            App.PadPress("y");
+            Assert.Equal(flags, tile.flags);
 
             // The flag list: the cursor to "Wall", the ninth name of the first column.
             DPad("left");
@@ -102,7 +106,7 @@ namespace StealIth.Tests
         }
 
         [Fact]
-        public void PathsAreAddedSteppedAndRemoved()
+        public void PathsAreAddedSteppedAndRemovedToTheLast()
         {
             Open();
             App.Press(Keys.F3);
@@ -117,6 +121,9 @@ namespace StealIth.Tests
             App.PadPress("leftshoulder");
             Assert.Equal(paths, level.PathCount);
             Assert.DoesNotContain(path, level.paths);
+            // Removing the last path, and then one more time, leaves none.
+            for (int i = 0; i <= paths; i++) App.PadPress("leftshoulder");
+            Assert.Equal(0, level.PathCount);
         }
 
         [Fact]
