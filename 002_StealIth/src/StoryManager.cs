@@ -92,12 +92,14 @@ namespace StealIth
             this.Epp.progress++;
 
             StealIthGame top = Program.app.games.Last();
-            if (this == top)
-                top = top;
+            // With no fade on top, the new screen goes straight on top of the list.
+            if (!(top is FadeBetween))
+            {
+                evtToLoad.Initialize();
+                Program.app.games.Add(evtToLoad);
+            }
             else
             {
-                // When something sits above this manager, it must be a FadeBetween, or the cast
-                // throws.
                 FadeBetween fb = (FadeBetween)top;
                 if (fb.subtractive)
                 {
