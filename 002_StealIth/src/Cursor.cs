@@ -23,7 +23,7 @@ namespace StealIth
         {
             safeArea = Program.safeArea;
             // Starts at the middle of the safe area.
-            location = new Vector2((safeArea.X + safeArea.Width )/ 2, (safeArea.Y + safeArea.Height )/ 2);
+            location = new Vector2(safeArea.X + safeArea.Width / 2, safeArea.Y + safeArea.Height / 2);
             cursorTex = StealIth.Main.GlobCon.editCursor;
 
             spritebatch = Program.spriteBatch;

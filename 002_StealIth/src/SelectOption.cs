@@ -89,7 +89,7 @@ namespace StealIth
                     for (int i=0; i<List.Count(); i++)
                     {
                         if (style == OptionStyle.returnString && Selected[i]) result = List[i];
-                        if (style == OptionStyle.returnIndex && Selected[i]) result = List[i];
+                        if (style == OptionStyle.returnIndex && Selected[i]) result = i.ToString();
                         if (style == OptionStyle.returnFlag && Selected[i]) flags += (ulong)Math.Pow(2, i);
                     }
                     // For returnFlag, result is the decimal sum of the chosen bits; for example

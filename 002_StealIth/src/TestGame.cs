@@ -19,8 +19,8 @@ namespace StealIth
             // The viewport covers the centre half of the safe area. For example, on a 1280x720
             // safe area it starts at (320, 180) and is 640x360.
             viewport = new Viewport();
-            Rectangle MiniGameRect = new Rectangle(safeArea.Width/4,
-                                                    safeArea.Height/4,
+            Rectangle MiniGameRect = new Rectangle(safeArea.X + safeArea.Width/4,
+                                                    safeArea.Y + safeArea.Height/4,
                                                     safeArea.Width/2,
                                                     safeArea.Height/2);
             viewport.X = MiniGameRect.X;

@@ -174,14 +174,14 @@ namespace StealIth
             }
             // Random node setup //
 
+            // Playing piece position
+            // Chosen before BuildGrid, which clears walls around it.
+            playPos = new Vector2((int)(rand.NextDouble() * size), (int)(rand.NextDouble() * size));
+
             // Build grid //
             BuildGrid();
             // Build grid //
 
-            // Playing piece position
-            playPos = new Vector2((int)(rand.NextDouble() * size), (int)(rand.NextDouble() * size));
-            // Must come after BuildGrid is first used, because BuildGrid reads playPos. The first
-            // call therefore clears around (0,0).
             keyOffset = (ushort)(rand.NextDouble() * ushort.MaxValue);
 
             base.LoadContent();
@@ -353,7 +353,7 @@ namespace StealIth
             base.Draw();
 
             // Board in screen rect //
-            Rectangle boardrect = new Rectangle(safeArea.X + (safeArea.Width - TexBoard.Width * 2 + ((size - 5) * 10)) / 2,
+            Rectangle boardrect = new Rectangle(safeArea.X + (safeArea.Width - (TexBoard.Width * 2 + ((size - 5) * 10))) / 2,
                 safeArea.Y + (safeArea.Height - (TexBoard.Height * 2 + ((size - 5) * 10))) / 2,
                 TexBoard.Width * 2, TexBoard.Height * 2);
             // Playing area //
