@@ -630,8 +630,7 @@ namespace StealIth
                     else c = Color.Black;
                     if (CurrentPath == p) c.A = 255;
                     else c.A = 128;
-                    if (ps.action == StepAction.none) spriteBatch.Draw(PathNode, new Vector2(((ps.X * 50) + 25), ((ps.Y * 90) + 45)), c);
-                    else spriteBatch.Draw(PathNode, new Vector2((ps.X * 50 + 25), (ps.Y * 90 + 45)), c);
+                    spriteBatch.Draw(PathNode, new Vector2(((ps.X * 50) + 25), ((ps.Y * 90) + 45)), c);
                 }
             }
 
