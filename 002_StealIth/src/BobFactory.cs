@@ -40,7 +40,7 @@ namespace StealIth
                         {
                             enemy.path = paths[bd.pathNumber - 1]; //pathnumber -1 as 0 representd 'nopath', wich is why [0] is empty in the array
                             // Passing null makes the guard start at the path's first step.
-                            enemy.step = enemy.path.nextSetp(null);
+                            enemy.step = enemy.path.nextStep(null);
                             enemy.Initialize((bd.startX * 50) + 25, (bd.startY * 90) + 50, FrameList.GetFrame(FrameList.BasicGuard_Walk));
                         }
                         else

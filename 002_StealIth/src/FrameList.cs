@@ -43,7 +43,7 @@ namespace StealIth
         public static int Player_AirFall;
         #endregion
         #region Enemy Predefines
-        public static int BasicGuard_Walk, BasicGuard_Wait, BasicGuard_Supprise, BasicGuard_Chase, BasicGuard_Melee, BasicGuard_Search, BasicGuard_RaiseAlarm, BasicGuard_EnterDoor;
+        public static int BasicGuard_Walk, BasicGuard_Wait, BasicGuard_Surprise, BasicGuard_Chase, BasicGuard_Melee, BasicGuard_Search, BasicGuard_RaiseAlarm, BasicGuard_EnterDoor;
         #endregion
 
         /// <summary>
@@ -328,7 +328,7 @@ namespace StealIth
             CreateFrame(FrameNo++, FrameNo, 1f, 2, 0, new Vector2(0, 0), "", FrameAction.AI_look);
             CreateFrame(FrameNo++, NoAnim, 0.1f, 2, 0, new Vector2(0, 0), "", FrameAction.AI_look);
 
-            BasicGuard_Supprise = FrameNo;
+            BasicGuard_Surprise = FrameNo;
             CreateFrame(FrameNo++, FrameNo, 0.2f, 2, 16, new Vector2(0, 0), "Sound\\suprise", FrameAction.none);
             CreateFrame(FrameNo++, FrameNo, 0.2f, 2, 17, new Vector2(0, 0), "", FrameAction.ChangeDirection);
             CreateFrame(FrameNo++, FrameNo, 0.2f, 2, 18, new Vector2(0, 0), "", FrameAction.ChangeDirection);

@@ -50,9 +50,9 @@ namespace StealIth
                     // then cast to EpisodeManager, so that type must be the one left on the stack.
                     Program.app.games.Remove(Program.game);
                     Program.app.games.Remove(this);
-                    var thing = (EpisodeManager)Program.app.games.Last();
+                    var episodeManager = (EpisodeManager)Program.app.games.Last();
                     // Moves the episode progress back by two before fading to it.
-                    thing.Epp.progress -= 2;
+                    episodeManager.episode.progress -= 2;
                     Interface.FadeBetween.FadeSub(this, Program.app.games.Last());
                 }
             }

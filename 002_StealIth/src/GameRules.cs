@@ -62,7 +62,7 @@ namespace StealIth
                 // if it then sees the player (AI_checkChase).
                 if (alarmed)
                     foreach (bobject2d other in Program.game.bobList)
-                        if (other is Enemy) other.frame.gotoFrame(other, FrameList.GetFrame(FrameList.BasicGuard_Supprise));
+                        if (other is Enemy) other.frame.gotoFrame(other, FrameList.GetFrame(FrameList.BasicGuard_Surprise));
                 return;
             }
             if (changePic == picStyle.addpic) tileTarget.actPic++;

@@ -313,33 +313,33 @@ namespace StealIth
             }
             // The triggers build up a fractional offset, 16 per second at full press, and only
             // whole steps are applied; e.g. 1.3 adds 1 and keeps 0.3.
-            picofset += GamePadManager.GetTrigger(PlayerIndex.One, GamePadTriggers.Right) * 16 * time;
-            picofset -= GamePadManager.GetTrigger(PlayerIndex.One, GamePadTriggers.Left) * 16 * time;
-            if (Math.Abs(picofset) > 1)
+            picOffset += GamePadManager.GetTrigger(PlayerIndex.One, GamePadTriggers.Right) * 16 * time;
+            picOffset -= GamePadManager.GetTrigger(PlayerIndex.One, GamePadTriggers.Left) * 16 * time;
+            if (Math.Abs(picOffset) > 1)
             {
                 if (layer == Layer.BackTile)
                 {
-                    SelectedTileTile.backPic += (int)picofset;
+                    SelectedTileTile.backPic += (int)picOffset;
                     // Picture indices are clamped to 0..255.
                     if (SelectedTileTile.backPic < 0) SelectedTileTile.backPic = 0;
                     if (SelectedTileTile.backPic > 255) SelectedTileTile.backPic = 255;
                 }
                 if (layer == Layer.InteractiveTile)
                 {
-                    SelectedTileTile.actPic += (int)picofset;
+                    SelectedTileTile.actPic += (int)picOffset;
                     if (SelectedTileTile.actPic < 0) SelectedTileTile.actPic = 0;
                     if (SelectedTileTile.actPic > 255) SelectedTileTile.actPic = 255;
                 }
                 if (layer == Layer.ForeTile)
                 {
-                    SelectedTileTile.forePic += (int)picofset;
+                    SelectedTileTile.forePic += (int)picOffset;
                     if (SelectedTileTile.forePic < 0) SelectedTileTile.forePic = 0;
                     if (SelectedTileTile.forePic > 255) SelectedTileTile.forePic = 255;
                 }
-                picofset -= (int) picofset;
+                picOffset -= (int) picOffset;
             }
         }
-        float picofset = 0;
+        float picOffset = 0;
         private Tile CopyTile;
         private Path CurrentPath;
         private PathStep CurrentStep;

@@ -18,7 +18,7 @@ namespace StealIth
         public List<bobject2d> bobList;
         public SpriteFont font;
         public string levelFileName;
-        private Episode Epp;
+        private Episode episode;
         
         public Level level { get; set; }
 
@@ -54,16 +54,16 @@ namespace StealIth
 
         protected override void LoadContent()
         {
-            Epp = new Episode();
-            Epp.name = "Demo Episode";
-            Epp.events.Add(new EpisodeEvent("DemoStory1", EpisodeEventType.story));
-            Epp.events.Add(new EpisodeEvent("Level1", EpisodeEventType.level));
-            Epp.events.Add(new EpisodeEvent("DemoStory2", EpisodeEventType.story));
-            Epp.events.Add(new EpisodeEvent("Level2", EpisodeEventType.level));
-            Epp.events.Add(new EpisodeEvent("DemoStory3", EpisodeEventType.story));
-            Epp.events.Add(new EpisodeEvent("Level3", EpisodeEventType.level));
-            Epp.events.Add(new EpisodeEvent("DemoStory4", EpisodeEventType.story));
-            Epp.events.Add(new EpisodeEvent("End", EpisodeEventType.end));
+            episode = new Episode();
+            episode.name = "Demo Episode";
+            episode.events.Add(new EpisodeEvent("DemoStory1", EpisodeEventType.story));
+            episode.events.Add(new EpisodeEvent("Level1", EpisodeEventType.level));
+            episode.events.Add(new EpisodeEvent("DemoStory2", EpisodeEventType.story));
+            episode.events.Add(new EpisodeEvent("Level2", EpisodeEventType.level));
+            episode.events.Add(new EpisodeEvent("DemoStory3", EpisodeEventType.story));
+            episode.events.Add(new EpisodeEvent("Level3", EpisodeEventType.level));
+            episode.events.Add(new EpisodeEvent("DemoStory4", EpisodeEventType.story));
+            episode.events.Add(new EpisodeEvent("End", EpisodeEventType.end));
 
             // levelFileName has to be set before content loads, because the episode event list is
             // built here but the level still comes from this file.
@@ -168,7 +168,7 @@ namespace StealIth
         }
 
         //Start a new LevelOver
-        public void finsihLevel()
+        public void finishLevel()
         {
             // Removed before the results screen is added, so that screen becomes the last game in
             // the list.

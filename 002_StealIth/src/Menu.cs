@@ -24,7 +24,7 @@ namespace StealIth
         /// Draw plays these frames in the order 0, 1, 2, 1, a quarter second each, so the cursor
         /// animation loops once per second.
         /// </summary>
-        Texture2D[] cursorFames;
+        Texture2D[] cursorFrames;
 
         // Backgorund
         Texture2D background;
@@ -106,12 +106,12 @@ namespace StealIth
             this.cursor.Y = this.allArea.Height / 2;
 
             // Load cursor Image
-            this.cursorFames = new Texture2D[3];
+            this.cursorFrames = new Texture2D[3];
             // There are three frames. Draw indexes them by time, so removing one breaks that
             // lookup.
-            this.cursorFames[0] = Content.Load<Texture2D>(@"Images\Menu\Cursor1");
-            this.cursorFames[1] = Content.Load<Texture2D>(@"Images\Menu\Cursor2");
-            this.cursorFames[2] = Content.Load<Texture2D>(@"Images\Menu\Cursor3");
+            this.cursorFrames[0] = Content.Load<Texture2D>(@"Images\Menu\Cursor1");
+            this.cursorFrames[1] = Content.Load<Texture2D>(@"Images\Menu\Cursor2");
+            this.cursorFrames[2] = Content.Load<Texture2D>(@"Images\Menu\Cursor3");
 
             // Load necry Fade
             this.Fade = Main.GlobCon.fade;
@@ -261,15 +261,15 @@ namespace StealIth
             
             // Draw cursor
             if ((gameTime % 1) < 0.25)
-                this.spriteBatch.Draw(this.cursorFames[0], this.cursor, Color.White);
+                this.spriteBatch.Draw(this.cursorFrames[0], this.cursor, Color.White);
             else
                 if ((gameTime % 1) < 0.5)
-                    this.spriteBatch.Draw(this.cursorFames[1], this.cursor, Color.White);
+                    this.spriteBatch.Draw(this.cursorFrames[1], this.cursor, Color.White);
                 else
                     if ((gameTime % 1) < 0.75)
-                        this.spriteBatch.Draw(this.cursorFames[2], this.cursor, Color.White);
+                        this.spriteBatch.Draw(this.cursorFrames[2], this.cursor, Color.White);
                     else
-                        this.spriteBatch.Draw(this.cursorFames[1], this.cursor, Color.White);
+                        this.spriteBatch.Draw(this.cursorFrames[1], this.cursor, Color.White);
 
             this.spriteBatch.End();
 

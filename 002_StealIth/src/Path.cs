@@ -35,7 +35,7 @@ namespace StealIth
         /// Steps are matched by reference. A null or unknown step returns the first one, so passing
         /// null starts the route. An empty list throws.
         /// </summary>
-        public PathStep nextSetp(PathStep s)
+        public PathStep nextStep(PathStep s)
         {
             int i = 0;
             while (i < steps.Count())

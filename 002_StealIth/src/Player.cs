@@ -161,10 +161,10 @@ namespace StealIth
                 for (int mm = 0; mm < Intersection.Right - Intersection.Left; mm++)
                 {
                     // The column inside the cell, mirrored when the sprite is flipped.
-                    int tellMe;
-                    if (flips == SpriteEffects.FlipHorizontally) tellMe = bobA.frame.sheet.imageWidth - 1 - ((int)spotA.X + mm);
-                    else tellMe = (int)spotA.X + mm;
-                    Color colorA = bobA.frame.sheet.CollisionImage[tellMe + cutA + (((int)spotA.Y + nn + celA) * bobA.frame.sheet.sheet.Width)];
+                    int column;
+                    if (flips == SpriteEffects.FlipHorizontally) column = bobA.frame.sheet.imageWidth - 1 - ((int)spotA.X + mm);
+                    else column = (int)spotA.X + mm;
+                    Color colorA = bobA.frame.sheet.CollisionImage[column + cutA + (((int)spotA.Y + nn + celA) * bobA.frame.sheet.sheet.Width)];
                     Color colorB = ((Light)bobB).LightColor[(int)spotB.X + mm + (((int)spotB.Y + nn) * RectB.Width)];
                     lit += 255 - colorB.A;
                 }
@@ -226,7 +226,7 @@ namespace StealIth
                     LevelDoneTimer += time;
                     if (LevelDoneTimer > 0.5f)
                     {
-                        Program.game.finsihLevel();
+                        Program.game.finishLevel();
                         return;
                     }
                 }
@@ -389,8 +389,8 @@ namespace StealIth
                         velocity = new Vector2(0,0);
                         // special packs the destination tile as x times 256 plus y. For example,
                         // 770 gives tile (3, 2), which is pixel (175, 230) on the 50 by 90 grid.
-                        Vector2 nextSetp = new Vector2(tile.special / 256, tile.special % 256);
-                        doorTeleportEnd = new Vector2(nextSetp.X * 50 + 25, nextSetp.Y*90 + 50);
+                        Vector2 destinationTile = new Vector2(tile.special / 256, tile.special % 256);
+                        doorTeleportEnd = new Vector2(destinationTile.X * 50 + 25, destinationTile.Y*90 + 50);
                         // Snaps the player to the door tile's center so that the doorTeleport
                         // frame later reads this same tile when it recomputes the destination.
                         origin = new Vector2((int)(origin.X/50) * 50 + 25, (int)(origin.Y/90) * 90 + 50);
@@ -507,8 +507,8 @@ namespace StealIth
                 Tile DoorTile = Program.game.level.tiles[mm][nn];
                 // The same packed destination as in interactTile, read from the tile under the
                 // object.
-                Vector2 nextSetp = new Vector2(DoorTile.special / 256, DoorTile.special % 256);
-                bob.origin = new Vector2(nextSetp.X * 50 + 25, nextSetp.Y * 90 + 50);
+                Vector2 destinationTile = new Vector2(DoorTile.special / 256, DoorTile.special % 256);
+                bob.origin = new Vector2(destinationTile.X * 50 + 25, destinationTile.Y * 90 + 50);
             }
             if (frm.action == FrameAction.activateTile)
             {
@@ -568,7 +568,7 @@ namespace StealIth
                     // path step.
                     if (AI.step != null && Math.Abs(AI.step.X * 50 + 25 - AI.origin.X) < 10)
                     {
-                        AI.step = AI.path.nextSetp(AI.step);
+                        AI.step = AI.path.nextStep(AI.step);
                         if (AI.step.action == StepAction.activate)
                         {
                         }
@@ -582,10 +582,10 @@ namespace StealIth
                             AI.frame.duration = (float)RandomNumber.NextDouble() * 5 + 2.0f;
                         }
                     }
-                    if (AI.CanSee(bob, Program.game.player)) gotoFrame(bob, frm = FrameList.GetFrame(FrameList.BasicGuard_Supprise));
+                    if (AI.CanSee(bob, Program.game.player)) gotoFrame(bob, frm = FrameList.GetFrame(FrameList.BasicGuard_Surprise));
                 }
                 if (frm.action == FrameAction.AI_look) { 
-                    if (AI.CanSee(bob, Program.game.player)) gotoFrame(bob, frm = FrameList.GetFrame(FrameList.BasicGuard_Supprise));
+                    if (AI.CanSee(bob, Program.game.player)) gotoFrame(bob, frm = FrameList.GetFrame(FrameList.BasicGuard_Surprise));
                 }
                 if (frm.action == FrameAction.ChangeDirection)
                 {
@@ -650,7 +650,7 @@ namespace StealIth
                         if (other is Enemy)
                         { 
                             other.frame = (Frame)other.frame.MemberwiseClone();
-                            other.frame.next = FrameList.GetFrame(FrameList.BasicGuard_Supprise);
+                            other.frame.next = FrameList.GetFrame(FrameList.BasicGuard_Surprise);
                             other.frame.duration = 0;
                         }
                     }

@@ -202,13 +202,13 @@ namespace StealIth
                     for (int x = 0; x < tileCount; x++)
                     {
 
-                        int buildN = rowsList[rowCount - 1].Count();
+                        int previousLength = rowsList[rowCount - 1].Count();
 
-                        for (int y = 0; y < buildN; y++)
+                        for (int y = 0; y < previousLength; y++)
                         {
 
-                            bool flag1 = false;
-                            bool flag2 = false;
+                            bool greenLink = false;
+                            bool redLink = false;
 
                             // The previous row is read wrapped by its own length and this row by
                             // tileCount, because the two rows usually differ in length.
@@ -216,7 +216,7 @@ namespace StealIth
                             {
 
 
-                                TileType prevLine = rowsList[rowCount - 1][(y + z) % buildN];
+                                TileType prevLine = rowsList[rowCount - 1][(y + z) % previousLength];
                                 TileType myLine = tilesList[(x + z) % tileCount];
 
                                 //ensure there is always a spot 
@@ -224,19 +224,19 @@ namespace StealIth
                                 if ((prevLine & TileType.DownGreen) == TileType.DownGreen)
                                 {
                                     if ((myLine & TileType.UpGreen) == TileType.UpGreen)
-                                    flag1 = true;
+                                    greenLink = true;
                                 }
 
                                 if ((prevLine & TileType.DownGreen) == TileType.DownGreen)
                                 {
                                     if ((myLine & TileType.UpRed) == TileType.UpRed)
-                                    flag2 = true;
+                                    redLink = true;
                                 }
                                 
 
                             }
 
-                            if (flag1 && !flag2) { return tilesList; }
+                            if (greenLink && !redLink) { return tilesList; }
                            
 
 
@@ -249,12 +249,12 @@ namespace StealIth
                     // If no alignment works, every second up-red tile becomes StraitGreen and the
                     // search repeats, up to 5 passes. After the last pass the row is returned even
                     // if no alignment was found.
-                    int zz = 0;
+                    int upRedCount = 0;
                     for (int x = 0; x < tileCount; x++)
                     {
                         TileType myLine = tilesList[x];
 
-                        if ((myLine & TileType.UpRed) == TileType.UpRed && zz++ % 2 == 0)
+                        if ((myLine & TileType.UpRed) == TileType.UpRed && upRedCount++ % 2 == 0)
                         {
                             tilesList[x] = TileType.StraitGreen;
                         }
@@ -338,46 +338,46 @@ namespace StealIth
                         int scroll2 = (int)(rowScroll[row - 1] / 11 % rowsList[row - 1].Count());
 
 
-                        bool tryAgain = false;
+                        bool greenLinked = false;
                         bool redFlag = false;
 
-                        List<int> unMade = new List<int>();
+                        List<int> greenLinks = new List<int>();
                         //check for any reverse green lines, 
                         //and force on red lines
                         for (int x = 0; x < MinRowParts - 1; x++)
                         {
-                            TileType newRow = rowsList[row][(scroll1 + x) % rowsList[row].Count()];
-                            TileType oldRow = rowsList[row - 1][(scroll2 + x) % rowsList[row - 1].Count()];
+                            TileType newTile = rowsList[row][(scroll1 + x) % rowsList[row].Count()];
+                            TileType oldTile = rowsList[row - 1][(scroll2 + x) % rowsList[row - 1].Count()];
 
 
                             //some red tiles cant be disabled
-                            if ((newRow & TileType.UpRed) != 0 && (int)oldRow >= 21 && (int)oldRow <= 24)
+                            if ((newTile & TileType.UpRed) != 0 && (int)oldTile >= 21 && (int)oldTile <= 24)
                             { redFlag = true; break; }
                             // Each green match is recorded so the tile is drawn as a connected
                             // pipe after locking.
-                            if ((newRow & TileType.UpGreen) != 0 && (int)oldRow >= 21 && (int)oldRow <= 24)
+                            if ((newTile & TileType.UpGreen) != 0 && (int)oldTile >= 21 && (int)oldTile <= 24)
                             {
-                                unMade.Add((scroll1 + x) % rowsList[row].Count());
-                                tryAgain = true;
+                                greenLinks.Add((scroll1 + x) % rowsList[row].Count());
+                                greenLinked = true;
                             }
                         }
 
                         // Locking needs at least one green link and no red link. Anything else,
                         // including no link at all, costs a life.
-                        if (tryAgain && !redFlag)
+                        if (greenLinked && !redFlag)
                         {
                             for (int x = 0; x < MinRowParts - 1; x++)
                             {
-                                TileType newRow = rowsList[row][(scroll1 + x) % rowsList[row].Count()];
-                                if ((newRow & TileType.DownGreen) == TileType.DownGreen)
-                                { newRow = TileType.BlueFromTop | TileType.BlueStrait | TileType.BlueRight | TileType.BlueLeft; }
+                                TileType newTile = rowsList[row][(scroll1 + x) % rowsList[row].Count()];
+                                if ((newTile & TileType.DownGreen) == TileType.DownGreen)
+                                { newTile = TileType.BlueFromTop | TileType.BlueStrait | TileType.BlueRight | TileType.BlueLeft; }
                                 else
-                                { newRow = TileType.BlueFromTop | TileType.BlueStrait; }
+                                { newTile = TileType.BlueFromTop | TileType.BlueStrait; }
 
-                                rowsList[row][(scroll1 + x) % rowsList[row].Count()] = newRow;
+                                rowsList[row][(scroll1 + x) % rowsList[row].Count()] = newTile;
                             }
 
-                            foreach (int u in unMade)
+                            foreach (int u in greenLinks)
                             {
                                 rowsList[row][u] = (TileType.BlueFromTop | TileType.BlueRight | TileType.BlueLeft);
                             }

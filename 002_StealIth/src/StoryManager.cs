@@ -12,12 +12,12 @@ using StealIth.Interface;
 namespace StealIth
 {
     /// <summary>
-    /// Plays Epp.events in order, one event per Draw call, by building the page or level for the
-    /// event and handing it to the fade on top of the game list.
+    /// Plays episode.events in order, one event per Draw call, by building the page or level for
+    /// the event and handing it to the fade on top of the game list.
     /// </summary>
     class EpisodeManager : StealIthGame
     {
-        public Episode Epp;
+        public Episode episode;
 
         public EpisodeManager(
             MainApp _parent,
@@ -38,14 +38,14 @@ namespace StealIth
         {
             // The episode is built in code. Each event name is passed on as a page name or as a
             // level file name.
-            this.Epp = new Episode();
+            this.episode = new Episode();
 
-            this.Epp.name = "Demo Episode";
-            this.Epp.events.Add(new EpisodeEvent("DemoStory1", EpisodeEventType.story));
-            this.Epp.events.Add(new EpisodeEvent("Level1", EpisodeEventType.level));
-            this.Epp.events.Add(new EpisodeEvent("DemoStory2", EpisodeEventType.story));
-            this.Epp.events.Add(new EpisodeEvent("Level2", EpisodeEventType.level));
-            this.Epp.events.Add(new EpisodeEvent("DemoStory5", EpisodeEventType.end));
+            this.episode.name = "Demo Episode";
+            this.episode.events.Add(new EpisodeEvent("DemoStory1", EpisodeEventType.story));
+            this.episode.events.Add(new EpisodeEvent("Level1", EpisodeEventType.level));
+            this.episode.events.Add(new EpisodeEvent("DemoStory2", EpisodeEventType.story));
+            this.episode.events.Add(new EpisodeEvent("Level2", EpisodeEventType.level));
+            this.episode.events.Add(new EpisodeEvent("DemoStory5", EpisodeEventType.end));
 
             // Adding itself to the list is what makes Draw run and advance the episode.
             Program.app.games.Add(this);
@@ -63,7 +63,7 @@ namespace StealIth
         {
             this.graphics.GraphicsDevice.Clear(Color.Pink);
             // progress must be below events.Count here. It goes up by one on every call.
-            EpisodeEvent evt = this.Epp.events[this.Epp.progress];
+            EpisodeEvent evt = this.episode.events[this.episode.progress];
 
             StealIthGame evtToLoad = null;
 
@@ -89,7 +89,7 @@ namespace StealIth
                 (Program.app.games).Remove(this);
                 evtToLoad = Interface.PageFactory.GetPageDisplay(this, evt.name);
             }
-            this.Epp.progress++;
+            this.episode.progress++;
 
             StealIthGame top = Program.app.games.Last();
             // With no fade on top, the new screen goes straight on top of the list.

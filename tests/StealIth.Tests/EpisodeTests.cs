@@ -60,12 +60,12 @@ namespace StealIth.Tests
 
             // With no fade above it, the episode puts each screen straight on top of the list:
             // its first page, and at its end the last page over the menu.
-            EpisodeManager episode = null;
-            App.Do(() => (episode = new EpisodeManager(Program.app, Program.app.Content, Program.graphics, Program.spriteBatch)).Initialize());
+            EpisodeManager manager = null;
+            App.Do(() => (manager = new EpisodeManager(Program.app, Program.app.Content, Program.graphics, Program.spriteBatch)).Initialize());
             App.Frames(2);
             Assert.IsType<PageDisplay>(App.Top);
-            Assert.Equal(1, episode.Epp.progress);
-            App.Do(() => { Program.app.games.RemoveAt(2); episode.Epp.progress = 4; });
+            Assert.Equal(1, manager.episode.progress);
+            App.Do(() => { Program.app.games.RemoveAt(2); manager.episode.progress = 4; });
             App.Frames(2);
             Assert.IsType<PageDisplay>(App.Top);
             Assert.IsType<Menu>(App.Get(() => Program.app.games[0]));

@@ -82,7 +82,7 @@ namespace StealIth.Tests
             Place(player, 9, 5);
             App.Frames(2);
             Assert.Equal(0, player.visibility);
-            Assert.False(Within(2, () => Guard().frame._FrameNo == FrameList.BasicGuard_Supprise));
+            Assert.False(Within(2, () => Guard().frame._FrameNo == FrameList.BasicGuard_Surprise));
         }
 
         [Fact]
@@ -92,7 +92,7 @@ namespace StealIth.Tests
             Place(player, 6, 5);
             App.Hold(Keys.Right, 2);
             Enemy guard = Guard();
-            Assert.True(Within(2, () => guard.frame._FrameNo == FrameList.BasicGuard_Supprise));
+            Assert.True(Within(2, () => guard.frame._FrameNo == FrameList.BasicGuard_Surprise));
             Assert.True(Within(2, () => guard.velocity.X == -180));
             Assert.True(Within(3, () => player.hp == 2));
         }
@@ -118,14 +118,14 @@ namespace StealIth.Tests
             Place(player, 1, 2);
             // The search's first frame raises the alarm at once.
             Assert.True(Within(2, () => Guard(0).frame._FrameNo == FrameList.BasicGuard_RaiseAlarm));
-            Assert.True(Within(2, () => Guard(1).frame._FrameNo == FrameList.BasicGuard_Supprise));
+            Assert.True(Within(2, () => Guard(1).frame._FrameNo == FrameList.BasicGuard_Surprise));
         }
 
         [Fact]
         public void TheGuardsHitsEndInGameOverAndTheEpisodeStepsBackToTheStoryBeforeTheLevel()
         {
             game = EpisodeTests.StartLevel1();
-            EpisodeManager episode = App.Get(() => Program.app.games.OfType<EpisodeManager>().Single());
+            EpisodeManager manager = App.Get(() => Program.app.games.OfType<EpisodeManager>().Single());
             Place(player, 6, 5);
             App.Hold(Keys.Right, 2);
             Assert.True(Within(8, () => Program.app.games.Last() is GameOver));
@@ -133,7 +133,7 @@ namespace StealIth.Tests
             App.Press(Keys.Enter);
             App.Seconds(0.6f);
             Assert.IsType<Interface.PageDisplay>(App.Top);
-            Assert.Equal(1, episode.Epp.progress);
+            Assert.Equal(1, manager.episode.progress);
             App.Press(Keys.Enter);
             App.Seconds(0.6f);
             Assert.StartsWith("Level 1", Assert.IsType<MainGame>(App.Top).level.name);

@@ -133,7 +133,7 @@ namespace StealIth.Tests
             for (int i = 0; i < 120 && !surprised; i++)
             {
                 App.Frames(1);
-                surprised = guard.frame._FrameNo == FrameList.BasicGuard_Supprise;
+                surprised = guard.frame._FrameNo == FrameList.BasicGuard_Surprise;
             }
             Assert.True(surprised);
             Assert.Equal(0, game.player.loot);
