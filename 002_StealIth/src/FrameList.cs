@@ -127,7 +127,7 @@ namespace StealIth
             created = true;
 
             Content = _Content;
-            int i,f,g;
+            int i,g;
 
             // Allocated before any CreateFrame so forward next links resolve to real objects.
             // Frame numbers must stay below 1000.
@@ -149,7 +149,7 @@ namespace StealIth
             int FrameNo = 0;
 
             //Nothing
-            CreateFrame(FrameNo++, NoAnim, 1.0f / 0.0f, 0, 0, new Vector2(0, 0), "", FrameAction.removeObject);
+            CreateFrame(FrameNo++, NoAnim, float.PositiveInfinity, 0, 0, new Vector2(0, 0), "", FrameAction.removeObject);
 
 
             #region Player

@@ -235,7 +235,7 @@ namespace StealIth
                             // sheet, two rows of eight laid right to left.
                             for (int k = 0; k < 16; k++)
                             {
-                                int currentPic = 00 + ((int)((long)(ulong)tile.flags >> k * 4) & 0xF);
+                                int currentPic = ((int)((long)tile.flags >> k * 4) & 0xF);
                                 rect = new Rectangle(0 + currentPic % 4 * 5, 0 + currentPic / 4 * 9, 5, 9);
                                 spriteBatch.Draw(debugPic, new Vector2(i * 50 + (8 - k % 8) * 5, j * 90 + k / 8 * 9), rect, Color.White);
                             }
@@ -243,7 +243,7 @@ namespace StealIth
                             {
                                 // The four nibbles of special go on a third glyph row, tinted
                                 // yellow.
-                                int currentPic = 00 + (tile.special >> k * 4 & 0xF);
+                                int currentPic = (tile.special >> k * 4 & 0xF);
                                 rect = new Rectangle(0 + currentPic % 4 * 5, 0 + currentPic / 4 * 9, 5, 9);
                                 spriteBatch.Draw(debugPic, new Vector2(i * 50 + (8 - k) * 5, j * 90 + 3 * 9), rect, Color.Yellow);
                             }

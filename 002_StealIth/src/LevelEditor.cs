@@ -280,14 +280,11 @@ namespace StealIth
                 }
                 if (GamePadManager.IsDPadPressed(PlayerIndex.One, GamePadDPads.Right))
                 {
-                    string temp = dtg.text;
-                    int val = int.Parse(temp);
-                    SelectedTileTile.special = val;
+                    SelectedTileTile.special = int.Parse(dtg.text);
                 }
                 if (GamePadManager.IsDPadPressed(PlayerIndex.One, GamePadDPads.Up))
                 {
-                    string temp = dtg.text;
-                    short val = short.Parse(temp);
+                    short val = short.Parse(dtg.text);
                     if (layer == Layer.BackTile) SelectedTileTile.backPic = val;
                     if (layer == Layer.InteractiveTile) SelectedTileTile.actPic = val;
                     // The B cycle's third layer is Layer.ForeTile.
@@ -300,11 +297,9 @@ namespace StealIth
                 if (selectOption != null)
                     if (selectOption.Finished)
                     {
-                        string temp = selectOption.result;
-
                         // Finished is cleared only after the parse; a result that fails to parse
                         // leaves Finished set, so the parse runs again on every frame.
-                        SelectedTileTile.flags = (TileFlag)ulong.Parse(temp);
+                        SelectedTileTile.flags = (TileFlag)ulong.Parse(selectOption.result);
                         selectOption.Finished = false;
                     }
             }
@@ -427,7 +422,6 @@ namespace StealIth
             if (selectOption != null)
                 if (selectOption.Finished)
                 {
-                    string temp = selectOption.result;
                     currentBob = new BobDef();
                     currentBob.special = 0;
                     // The position is kept in tile units as a float, not rounded, while B compares
@@ -435,7 +429,7 @@ namespace StealIth
                     currentBob.startX = (cursor.X - level.position.X) / 50;
                     currentBob.startY = (cursor.Y - level.position.Y) / 90;
 
-                    currentBob.type = temp;
+                    currentBob.type = selectOption.result;
 
                     level.BobDefs.Add(currentBob);
                     
@@ -475,13 +469,13 @@ namespace StealIth
                 // marker, object definitions, marker, size, tile rows, then loot, switches and
                 // description. Any reader of this file depends on this exact order and on every
                 // field width, so changes here must be matched on the load side.
-                bw.Write((int)1447382099);
-                bw.Write((ulong)0xEFCDAB8967452301);
+                bw.Write(1447382099);
+                bw.Write(0xEFCDAB8967452301);
                 bw.Write(level.name);
                 bw.Write(level.background);
                 bw.Write(level.musicName);
                 bw.Write(level.tileSet);
-                bw.Write((ulong)0xEFCDAB8967452301);
+                bw.Write(0xEFCDAB8967452301);
                 bw.Write(level.PathCount);
                 // The loop runs to PathCount, not paths.Count; PathCount is only refreshed while
                 // in path mode, so a count left stale by other code would write too few or fail on
@@ -499,17 +493,17 @@ namespace StealIth
                         bw.Write((int)level.paths[i].steps[j].action);
                     }
                 }
-                bw.Write((ulong)0xEFCDAB8967452301);
+                bw.Write(0xEFCDAB8967452301);
                 bw.Write(level.BobDefCount);
                 for (int j = 0; j < level.BobDefCount; j++)
                 {
                     bw.Write(level.BobDefs[j].pathNumber);
-                    bw.Write((float)level.BobDefs[j].startX);
-                    bw.Write((float)level.BobDefs[j].startY);
+                    bw.Write(level.BobDefs[j].startX);
+                    bw.Write(level.BobDefs[j].startY);
                     bw.Write(level.BobDefs[j].type);
                     bw.Write(level.BobDefs[j].special);
                 }
-                bw.Write((ulong)0xEFCDAB8967452301);
+                bw.Write(0xEFCDAB8967452301);
                 bw.Write(level.width);
                 bw.Write(level.height);
 
@@ -532,9 +526,9 @@ namespace StealIth
 
                         bw.Write(k);
                         bw.Write((ulong)level.tiles[k][l].flags);
-                        bw.Write((int)0);
+                        bw.Write(0);
 
-                        bw.Write((int)level.tiles[k][l].special);
+                        bw.Write(level.tiles[k][l].special);
                     }
                 }
 

@@ -139,13 +139,10 @@ namespace StealIth
             // a1 is 255 minus delta, where delta = |gameTime mod 1 - 0.5| * 96 and runs from 0 to
             // 48. The highlight therefore pulses between 207 and 255 once per second, reaching
             // full opacity at half past each second.
-            var r1 = 255;
-            var g1 = 255;
-            var b1 = 255;
             var a1 = 255 - delta;
 
             // Update each part of the menu
-            this.SelectedMenu = new Color((byte)r1, (byte)g1, (byte)b1, (byte)a1);
+            this.SelectedMenu = new Color(255, 255, 255, (int)a1);
 
             // Release checks fire once, on the frame the key or button is let go, so holding it
             // does not reopen the dialog every frame.

@@ -139,11 +139,11 @@ namespace StealIth
         Unused48 = 1UL << 43,
 
         /* Masking field for interactable */
-        InteractAble = ((1UL << 37)
-                       | (7 << 16)
-                       | (1 << 2)
-                       | (1 << 1)
-                       | (1 << 0))
+        InteractAble = (RequiredInteraction
+                       | Op7
+                       | DoorSide
+                       | DoorOpen
+                       | DoorClosed)
     }
 
     /// <summary>

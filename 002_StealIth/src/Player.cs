@@ -637,9 +637,6 @@ namespace StealIth
                 }
                 if (frm.action == FrameAction.AI_activate)
                 {
-                    int mm = (int)bob.origin.X / 50;
-                    int nn = (int)bob.origin.Y / 90;
-                    Tile testme = Program.game.level.tiles[mm][nn];
                     gotoFrame(bob, frm = FrameList.GetFrame(FrameList.BasicGuard_RaiseAlarm));
                 }
                 if (frm.action == FrameAction.AI_alarm)

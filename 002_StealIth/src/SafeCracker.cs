@@ -129,7 +129,7 @@ namespace StealIth
                 for (int x = 0; x < tileCount; x++)
                 {
                     //27% chance for a hole
-                    if (rand.NextDouble() > 0.75 - ((double)rowCount*0.01))
+                    if (rand.NextDouble() > 0.75 - (rowCount*0.01))
                     {
                         // Values range from 0 up to about 1.1 * upAmount. With upAmount 14 this
                         // can reach 15, which sets all four green/red bits before the next two

@@ -25,13 +25,11 @@ namespace StealIth
         {
             get
             {
-                // The stored value is converted through ulong so that every 64 bits map onto
-                // TileFlag unchanged, including the top bit.
-                return (TileFlag)(ulong)base.flags;
+                return (TileFlag)base.flags;
             }
             set
             {
-                base.flags = (long)(ulong)value;
+                base.flags = (long)value;
             }
         }
 

@@ -74,9 +74,9 @@ namespace StealIth
             {
                 for (int y = 0; y < size; y++)
                 {
-                    // 0b110000 is Lock | Key. Keeping only those bits drops the old walls while
-                    // locks and keys stay in place.
-                    grid[x][y] &= (TileType)0b110000;
+                    // Keeping only the Lock and Key bits drops the old walls while locks and keys
+                    // stay in place.
+                    grid[x][y] &= TileType.Lock | TileType.Key;
                     // A random value from 0 to 15 covers every combination of the four wall bits.
                     grid[x][y] |= (TileType)((int)(rand.NextDouble() * 0b10000));
                     // A solid wall and a one-pass wall on the same edge would be redundant, so the

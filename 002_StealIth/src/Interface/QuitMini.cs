@@ -17,11 +17,6 @@ namespace StealIth.Interface
         {
             // The viewport is set to an empty rectangle at the origin.
             viewport = new Viewport();
-            Rectangle box = new Rectangle(0, 0, 0, 0);
-            viewport.X = box.X;
-            viewport.Y = box.Y;
-            viewport.Width = box.Width;
-            viewport.Height = box.Height;
 
         }
         protected override void LoadContent()
